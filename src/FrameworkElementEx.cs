@@ -1,0 +1,39 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DeepEarth.Client.MapControl
+{
+    /// <summary>
+    /// Rx wrappers over FrameworkElement events. Each subscription attaches its own handler, and
+    /// disposing the subscription detaches it. The event is found by name at run time, so a
+    /// misspelt name is not caught when compiling.
+    /// </summary>
+    public static class FrameworkElementEx
+    {
+        public static IObservable<System.Collections.Generic.IEvent<ValidationErrorEventArgs>> GetBindingValidationError(this FrameworkElement frameworkElement)
+        {
+            return Observable.FromEvent<ValidationErrorEventArgs>(frameworkElement, "BindingValidationError");
+        }
+
+        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetUnloaded(this FrameworkElement frameworkElement)
+        {
+            return Observable.FromEvent<RoutedEventArgs>(frameworkElement, "Unloaded");
+        }
+
+        public static IObservable<System.Collections.Generic.IEvent<EventArgs>> GetLayoutUpdated(this FrameworkElement frameworkElement)
+        {
+            return Observable.FromEvent<EventArgs>(frameworkElement, "LayoutUpdated");
+        }
+
+        public static IObservable<System.Collections.Generic.IEvent<SizeChangedEventArgs>> GetSizeChanged(this FrameworkElement frameworkElement)
+        {
+            return Observable.FromEvent<SizeChangedEventArgs>(frameworkElement, "SizeChanged");
+        }
+
+        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetLoaded(this FrameworkElement frameworkElement)
+        {
+            return Observable.FromEvent<RoutedEventArgs>(frameworkElement, "Loaded");
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Windows.Media.Animation;
+
+namespace DeepEarth.Client.MapControl
+{
+    public static class StoryboardEx
+    {
+        /// <summary>
+        /// Emits each time the storyboard finishes; the stream itself never completes.
+        /// </summary>
+        public static IObservable<System.Collections.Generic.IEvent<EventArgs>> GetCompleted(this Storyboard storyboard)
+        {
+            return Observable.FromEvent<EventArgs>(storyboard, "Completed");
+        }
+    }
+}
