@@ -13,8 +13,6 @@ namespace DeepEarth.Client.MapControl.Geometries
         protected GeometryControlBase(T geometry)
         {
             this.GeometryItem = geometry;
-            this.AnchorPoint = new Point(0.5, 1);
-            this.ScaleAdjustment = 1;
         }
 
         public T GeometryItem { get; private set; }
@@ -23,14 +21,14 @@ namespace DeepEarth.Client.MapControl.Geometries
 
         public bool IsLoaded { get; protected set; }
 
-        public Point AnchorPoint { get; set; }
+        public Point AnchorPoint { get; set; } = new Point(0.5, 1);
 
         public Point Anchor
         {
             get { return new Point(this.AnchorPoint.X * this.Width, this.AnchorPoint.Y * this.Height); }
         }
 
-        public virtual double ScaleAdjustment { get; set; }
+        public virtual double ScaleAdjustment { get; set; } = 1;
 
         public abstract bool Intersects(Rect bounds);
 
