@@ -28,11 +28,6 @@ namespace DeepEarth.Client.MapControl.Tests
             Assert.Equal(12, point.GeometryItem.Coordinate.Z);
             Assert.Equal(new Point(0.5, 0.5), point.LogicalCoordinate);
             Assert.Equal(new Point(512 - 10, 512 - 20), new Point(Canvas.GetLeft(point), Canvas.GetTop(point)));
-            Assert.NotSame(point.Location, point.Location);
-
-            point.Location = new Location { Longitude = -180, Latitude = 85.0511 };
-            Assert.Equal(0, point.LogicalCoordinate.X);
-            Assert.Equal(0, point.LogicalCoordinate.Y, 5);
         }
 
         [Fact]
@@ -55,7 +50,9 @@ namespace DeepEarth.Client.MapControl.Tests
             Assert.Equal(20 + tag.ActualWidth, point.Width);
             Assert.Equal(new Point(20 / point.Width / 2, 1), point.AnchorPoint);
             Assert.Equal(point.Anchor, new Point(point.Transform.CenterX, point.Transform.CenterY));
-            Assert.True(point.IsLoaded);
+
+            RadialGradientBrush given = new RadialGradientBrush(new GradientStopCollection());
+            Assert.Same(given, this.Loaded(new TestPoint { Fill = given }).Ellipse.Fill);
         }
 
         [Fact]

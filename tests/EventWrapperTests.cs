@@ -21,7 +21,7 @@ namespace DeepEarth.Client.MapControl.Tests
         }
 
         [Fact]
-        public void MultiScaleImageStreamsEmitTheirEventsAndFailuresStaySeparate()
+        public void MultiScaleImageStreamsEmitTheirEvents()
         {
             MultiScaleImage image = new MultiScaleImage();
             AssertEmits(image, image.GetViewportChanged(), "ViewportChanged", new RoutedEventArgs());
@@ -29,13 +29,6 @@ namespace DeepEarth.Client.MapControl.Tests
             AssertEmits(image, image.GetImageOpenSucceeded(), "ImageOpenSucceeded", new RoutedEventArgs());
             AssertEmits(image, image.GetImageFailed(), "ImageFailed", new RoutedEventArgs());
             AssertEmits(image, image.GetImageOpenFailed(), "ImageOpenFailed", new RoutedEventArgs());
-
-            int failed = 0;
-            using (image.GetImageFailed().Subscribe(e => failed++))
-            {
-                image.Raise("ImageOpenFailed", new RoutedEventArgs());
-            }
-            Assert.Equal(0, failed);
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace DeepEarth.Client.MapControl.Geometries
         }
 
 
-        private bool eventsAdded;
+        private double _addedTagWidth;
 
         /// <summary>
         /// When overridden in a derived class, is invoked whenever application code or internal processes (such as a rebuilding layout pass) call <see cref="M:System.Windows.Controls.Control.ApplyTemplate"/>. In simplest terms, this means the method is called just before a UI element displays in an application. For more information, see Remarks.
@@ -98,7 +98,7 @@ namespace DeepEarth.Client.MapControl.Geometries
                 _polygon.Stroke = _stroke;
             }
 
-            if (_fill != null)
+            if (_fill is SolidColorBrush)
             {
                 // create a radial gradient to simulate color gradient
                 Color c = ((SolidColorBrush)_fill).Color;
@@ -131,6 +131,11 @@ namespace DeepEarth.Client.MapControl.Geometries
                 _ellipse.Fill = colorGradient;
 
                 // The polygon gets the plain brush, not the gradient.
+                _polygon.Fill = _fill;
+            }
+            else if (_fill != null)
+            {
+                _ellipse.Fill = _fill;
                 _polygon.Fill = _fill;
             }
 
@@ -173,7 +178,8 @@ namespace DeepEarth.Client.MapControl.Geometries
                 // Widens the control so the tag fits beside the ellipse. AnchorPoint x puts the
                 // anchor under the ellipse centre, and y = 1 puts it at the bottom. Example:
                 // ellipse 20, width 20 + tag 60 = 80, x = 20 / 80 / 2 = 0.125.
-                this.Width = this.Width + _txtBlkTag.ActualWidth;
+                this.Width = this.Width - _addedTagWidth + _txtBlkTag.ActualWidth;
+                _addedTagWidth = _txtBlkTag.ActualWidth;
 
                 double x = ((_ellipse.Width / this.Width)) / 2;
                 double y = 1;
@@ -184,16 +190,16 @@ namespace DeepEarth.Client.MapControl.Geometries
                 base.OnApplyTemplate();
             }
 
-            // OnApplyTemplate can run more than once. The flag hooks the click handlers only on
-            // the first run, so one click raises one event.
-            if (!eventsAdded)
-            {
-                _ellipse.MouseLeftButtonDown += MouseLeftButtonDown;
-                _polygon.MouseLeftButtonDown += MouseLeftButtonDown;
-                _txtBlkTag.MouseLeftButtonDown += MouseLeftButtonDown;
-                _txtToolTip.MouseLeftButtonDown += MouseLeftButtonDown;
-                eventsAdded = true;
-            }
+            // OnApplyTemplate can run more than once, with the same or new parts. Each handler is
+            // taken off before it is hooked, so one click raises one event.
+            _ellipse.MouseLeftButtonDown -= MouseLeftButtonDown;
+            _ellipse.MouseLeftButtonDown += MouseLeftButtonDown;
+            _polygon.MouseLeftButtonDown -= MouseLeftButtonDown;
+            _polygon.MouseLeftButtonDown += MouseLeftButtonDown;
+            _txtBlkTag.MouseLeftButtonDown -= MouseLeftButtonDown;
+            _txtBlkTag.MouseLeftButtonDown += MouseLeftButtonDown;
+            _txtToolTip.MouseLeftButtonDown -= MouseLeftButtonDown;
+            _txtToolTip.MouseLeftButtonDown += MouseLeftButtonDown;
         }
 
         public Point LogicalCoordinate
@@ -261,7 +267,9 @@ namespace DeepEarth.Client.MapControl.Geometries
 
                 if (IsLoaded)
                 {
+                    _txtBlkTag.MouseLeftButtonDown -= MouseLeftButtonDown;
                     _txtBlkTag = _TxtBlkTag;
+                    _txtBlkTag.MouseLeftButtonDown += MouseLeftButtonDown;
 
                     if (this.Layer != null)
                     {
