@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,27 +13,27 @@ namespace DeepEarth.Client.MapControl
     /// </summary>
     public static class FrameworkElementEx
     {
-        public static IObservable<System.Collections.Generic.IEvent<ValidationErrorEventArgs>> GetBindingValidationError(this FrameworkElement frameworkElement)
+        public static IObservable<IEvent<ValidationErrorEventArgs>> GetBindingValidationError(this FrameworkElement frameworkElement)
         {
             return Observable.FromEvent<ValidationErrorEventArgs>(frameworkElement, "BindingValidationError");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetUnloaded(this FrameworkElement frameworkElement)
+        public static IObservable<IEvent<RoutedEventArgs>> GetUnloaded(this FrameworkElement frameworkElement)
         {
             return Observable.FromEvent<RoutedEventArgs>(frameworkElement, "Unloaded");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<EventArgs>> GetLayoutUpdated(this FrameworkElement frameworkElement)
+        public static IObservable<IEvent<EventArgs>> GetLayoutUpdated(this FrameworkElement frameworkElement)
         {
             return Observable.FromEvent<EventArgs>(frameworkElement, "LayoutUpdated");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<SizeChangedEventArgs>> GetSizeChanged(this FrameworkElement frameworkElement)
+        public static IObservable<IEvent<SizeChangedEventArgs>> GetSizeChanged(this FrameworkElement frameworkElement)
         {
             return Observable.FromEvent<SizeChangedEventArgs>(frameworkElement, "SizeChanged");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetLoaded(this FrameworkElement frameworkElement)
+        public static IObservable<IEvent<RoutedEventArgs>> GetLoaded(this FrameworkElement frameworkElement)
         {
             return Observable.FromEvent<RoutedEventArgs>(frameworkElement, "Loaded");
         }

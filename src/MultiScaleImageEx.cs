@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,27 +13,27 @@ namespace DeepEarth.Client.MapControl
     /// </summary>
     public static class MultiScaleImageEx
     {
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetViewportChanged(this MultiScaleImage multiScaleImage)
+        public static IObservable<IEvent<RoutedEventArgs>> GetViewportChanged(this MultiScaleImage multiScaleImage)
         {
             return Observable.FromEvent<RoutedEventArgs>(multiScaleImage, "ViewportChanged");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetMotionFinished(this MultiScaleImage multiScaleImage)
+        public static IObservable<IEvent<RoutedEventArgs>> GetMotionFinished(this MultiScaleImage multiScaleImage)
         {
             return Observable.FromEvent<RoutedEventArgs>(multiScaleImage, "MotionFinished");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetImageOpenSucceeded(this MultiScaleImage multiScaleImage)
+        public static IObservable<IEvent<RoutedEventArgs>> GetImageOpenSucceeded(this MultiScaleImage multiScaleImage)
         {
             return Observable.FromEvent<RoutedEventArgs>(multiScaleImage, "ImageOpenSucceeded");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetImageFailed(this MultiScaleImage multiScaleImage)
+        public static IObservable<IEvent<RoutedEventArgs>> GetImageFailed(this MultiScaleImage multiScaleImage)
         {
             return Observable.FromEvent<RoutedEventArgs>(multiScaleImage, "ImageFailed");
         }
 
-        public static IObservable<System.Collections.Generic.IEvent<RoutedEventArgs>> GetImageOpenFailed(this MultiScaleImage multiScaleImage)
+        public static IObservable<IEvent<RoutedEventArgs>> GetImageOpenFailed(this MultiScaleImage multiScaleImage)
         {
             return Observable.FromEvent<RoutedEventArgs>(multiScaleImage, "ImageOpenFailed");
         }

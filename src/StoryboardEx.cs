@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media.Animation;
 
@@ -9,7 +10,7 @@ namespace DeepEarth.Client.MapControl
         /// <summary>
         /// Emits each time the storyboard finishes; the stream itself never completes.
         /// </summary>
-        public static IObservable<System.Collections.Generic.IEvent<EventArgs>> GetCompleted(this Storyboard storyboard)
+        public static IObservable<IEvent<EventArgs>> GetCompleted(this Storyboard storyboard)
         {
             return Observable.FromEvent<EventArgs>(storyboard, "Completed");
         }
