@@ -66,7 +66,7 @@ namespace DeepEarth.Client.MapControl.Geometries
             _logicalCoordinate = new Point();
         }
 
-        private void MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void Part_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Listeners get this point as sender and null event arguments.
             if (ALPMouseLeftButtonDown != null)
@@ -192,14 +192,14 @@ namespace DeepEarth.Client.MapControl.Geometries
 
             // OnApplyTemplate can run more than once, with the same or new parts. Each handler is
             // taken off before it is hooked, so one click raises one event.
-            _ellipse.MouseLeftButtonDown -= MouseLeftButtonDown;
-            _ellipse.MouseLeftButtonDown += MouseLeftButtonDown;
-            _polygon.MouseLeftButtonDown -= MouseLeftButtonDown;
-            _polygon.MouseLeftButtonDown += MouseLeftButtonDown;
-            _txtBlkTag.MouseLeftButtonDown -= MouseLeftButtonDown;
-            _txtBlkTag.MouseLeftButtonDown += MouseLeftButtonDown;
-            _txtToolTip.MouseLeftButtonDown -= MouseLeftButtonDown;
-            _txtToolTip.MouseLeftButtonDown += MouseLeftButtonDown;
+            _ellipse.MouseLeftButtonDown -= Part_MouseLeftButtonDown;
+            _ellipse.MouseLeftButtonDown += Part_MouseLeftButtonDown;
+            _polygon.MouseLeftButtonDown -= Part_MouseLeftButtonDown;
+            _polygon.MouseLeftButtonDown += Part_MouseLeftButtonDown;
+            _txtBlkTag.MouseLeftButtonDown -= Part_MouseLeftButtonDown;
+            _txtBlkTag.MouseLeftButtonDown += Part_MouseLeftButtonDown;
+            _txtToolTip.MouseLeftButtonDown -= Part_MouseLeftButtonDown;
+            _txtToolTip.MouseLeftButtonDown += Part_MouseLeftButtonDown;
         }
 
         public Point LogicalCoordinate
@@ -267,9 +267,9 @@ namespace DeepEarth.Client.MapControl.Geometries
 
                 if (IsLoaded)
                 {
-                    _txtBlkTag.MouseLeftButtonDown -= MouseLeftButtonDown;
+                    _txtBlkTag.MouseLeftButtonDown -= Part_MouseLeftButtonDown;
                     _txtBlkTag = _TxtBlkTag;
-                    _txtBlkTag.MouseLeftButtonDown += MouseLeftButtonDown;
+                    _txtBlkTag.MouseLeftButtonDown += Part_MouseLeftButtonDown;
 
                     if (this.Layer != null)
                     {
