@@ -181,7 +181,7 @@ namespace DeepEarth.Client.MapControl.Geometries
                 this.Width = this.Width - _addedTagWidth + _txtBlkTag.ActualWidth;
                 _addedTagWidth = _txtBlkTag.ActualWidth;
 
-                double x = ((_ellipse.Width / this.Width)) / 2;
+                double x = _ellipse.Width / this.Width / 2;
                 double y = 1;
 
                 this.AnchorPoint = new Point(x, y);
